@@ -1,8 +1,6 @@
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
+using System.Xml.Linq;
 using MelraNix.Models.OpenImages;
-using MelraNix.Models.OpenImages.Input;
 using Xunit;
 
 namespace MelraNix.Tests
@@ -61,10 +59,7 @@ namespace MelraNix.Tests
             var response = new XRayServer().OpenImage(Tools.Fill(Request(images), tool));
 
             Assert.Null(response.Error);
-            using (var file = File.OpenRead(input))
-            {
-                Assert.Equal(aCompare, ((OpenImagesXrayviewer)new XmlSerializer(typeof(OpenImagesXrayviewer)).Deserialize(file)).Compare);
-            }
+            Assert.Equal(aCompare?.ToString().ToLowerInvariant(), XDocument.Load(input).Root?.Element("compare")?.Value);
         }
     }
 }

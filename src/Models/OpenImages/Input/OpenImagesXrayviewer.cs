@@ -36,5 +36,7 @@ namespace MelraNix.Models.OpenImages.Input
         /// </summary>
         [XmlElement(ElementName = "compare")]
         public bool? Compare { get; set; }
+
+        public bool ShouldSerializeCompare() => Compare.HasValue;
     }
 }
