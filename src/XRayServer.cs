@@ -106,35 +106,41 @@ namespace MelraNix
                                         {
                                             foreach (var instance in serie.Instance)
                                             {
-                                                // An instance with a local file gets its bytes set
-                                                // on the deserialized object, which is not copied
-                                                // into the response, so only WADO downloads appear
-                                                // in Images.
+                                                // An instance with a local file is read from disk;
+                                                // the others are downloaded by WADO.
+                                                MelraNixImageContainer img;
                                                 if (!string.IsNullOrWhiteSpace(instance.File))
                                                 {
                                                     instance.Data = File.ReadAllBytes(instance.File);
+                                                    img = new MelraNixImageContainer
+                                                    {
+                                                        SeriesId = serie.Uid,
+                                                        DentadminInstanceId = instance.Uid,
+                                                        StudyId = study.Uid,
+                                                        Data = instance.Data
+                                                    };
                                                 }
                                                 else
                                                 {
-                                                    var img = GetImage(aRequest.WadoIpAddress, aRequest.WadoPort, study.Uid,
+                                                    img = GetImage(aRequest.WadoIpAddress, aRequest.WadoPort, study.Uid,
                                                         serie.Uid, instance.Uid);
-                                                    var images = response.Images;
-                                                    // Grows the array by one per image; Images starts
-                                                    // non-empty-safe only if the response constructor
-                                                    // sets it to an empty array.
-                                                    Array.Resize(ref images, response.Images.Length + 1);
-                                                    images[images.Length - 1] =
-                                                        new MelraNixImageContainer
-                                                        {
-                                                            SeriesId = img.SeriesId,
-                                                            DentadminInstanceId = img.DentadminInstanceId,
-                                                            StudyId = img.StudyId,
-                                                            Data = img.Data,
-                                                            Date = img.Date,
-                                                            Error = img.Error
-                                                        };
-                                                    response.Images = images;
                                                 }
+                                                var images = response.Images;
+                                                // Grows the array by one per image; Images starts
+                                                // non-empty-safe only if the response constructor
+                                                // sets it to an empty array.
+                                                Array.Resize(ref images, response.Images.Length + 1);
+                                                images[images.Length - 1] =
+                                                    new MelraNixImageContainer
+                                                    {
+                                                        SeriesId = img.SeriesId,
+                                                        DentadminInstanceId = img.DentadminInstanceId,
+                                                        StudyId = img.StudyId,
+                                                        Data = img.Data,
+                                                        Date = img.Date,
+                                                        Error = img.Error
+                                                    };
+                                                response.Images = images;
                                             }
                                         }
                                         else if (serie.firstInstance != null)
@@ -551,9 +557,9 @@ namespace MelraNix
                     wc.DownloadFile("wado?requestType=WADO&studyUID=" + aStudyUid + "&seriesUID=" + aSerieUid +
                                     "&objectUID=" + aInstanceId + "&contentType=" + contentType + "&imageQuality=100", invocation);
                     
-                    // Read back from disk because DownloadFile writes to the path; the temp file
-                    // is never deleted here.
+                    // Read back from disk because DownloadFile writes to the path, then removed.
                     response.Data = File.ReadAllBytes(invocation);
+                    File.Delete(invocation);
                 }
                 catch (Exception ex)
                 {

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Net;
 using MelraNix.Models.AcquireImages.Input;
@@ -30,21 +31,26 @@ namespace MelraNix.Tests
         }
 
         [Fact]
-        public void FailedDownloadIsAnEntryAndFirstInstanceSeriesIs3D()
+        public void FailedDownloadIsAnEntryLocalFileIsReadAndFirstInstanceSeriesIs3D()
         {
+            var local = Path.GetTempFileName();
+            File.WriteAllBytes(local, new byte[] { 1, 2, 3 });
             var tool = Tools.Prepared("<XRAY><study uid=\"1.2.3\">" +
-                                      "<series uid=\"1.2.3.4\"><modality>IO</modality><instance uid=\"1.2.3.4.5\"><number>1</number></instance></series>" +
+                                      "<series uid=\"1.2.3.4\"><modality>IO</modality><instance uid=\"1.2.3.4.5\"><number>1</number></instance>" +
+                                      $"<instance uid=\"1.2.3.4.8\"><number>2</number><file>{local}</file></instance></series>" +
                                       "<series uid=\"1.2.3.6\"><first_instance>1.2.3.6.7</first_instance></series>" +
                                       "</study></XRAY>", out _);
 
             var response = new XRayServer().AcquireImages(Tools.Fill(new AcquireImagesXrayInput { Patient = new MelraNixPatient { PatientId = "P1" } }, tool));
 
             Assert.Null(response.Error);
-            Assert.Equal(new[] { "1.2.3.4.5", "1.2.3.6.7" }, response.Images.Select(aX => aX.DentadminInstanceId));
+            Assert.Equal(new[] { "1.2.3.4.5", "1.2.3.4.8", "1.2.3.6.7" }, response.Images.Select(aX => aX.DentadminInstanceId));
             Assert.NotNull(response.Images[0].Error);
             Assert.Null(response.Images[0].Data);
             Assert.False(response.Images[0].Is3D);
-            Assert.True(response.Images[1].Is3D);
+            Assert.Equal(new byte[] { 1, 2, 3 }, response.Images[1].Data);
+            Assert.Equal("1.2.3.4", response.Images[1].SeriesId);
+            Assert.True(response.Images[2].Is3D);
         }
 
         [Theory]

@@ -71,14 +71,17 @@ namespace MelraNix.Models.Common
         public Process Process { get; set; }
 
         /// <summary>
-        /// Only drops the reference; the process handle is not disposed, the child is not killed
-        /// and the temp files are left on disk.
+        /// Releases the process handle and removes the temp input and output files; the child is
+        /// not killed.
         /// </summary>
         public void Dispose()
         {
             try
             {
+                Process?.Dispose();
                 Process = null;
+                File.Delete(InputFileName);
+                File.Delete(OutputFileName);
             }
             catch (Exception e)
             {
