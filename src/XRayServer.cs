@@ -262,7 +262,7 @@ namespace MelraNix
                                             {
                                                 using (var wc = new WebClient())
                                                 {
-                                                    var invocation = Path.Combine(Configuration.GetTempPath(), $"{serie.Id.Split('.').Last()}.{Guid.NewGuid():N}.jpg");
+                                                    var tempFileName = Path.Combine(Configuration.GetTempPath(), $"{serie.Id.Split('.').Last()}.{Guid.NewGuid():N}.jpg");
                                                     var item = new MelraNixImageContainer
                                                     {
                                                         DentadminInstanceId = serie.FirstInstance,
@@ -280,9 +280,9 @@ namespace MelraNix
                                                         // are joined unescaped into the query string.
                                                         wc.DownloadFile("wado?requestType=WADO&studyUID=" + study.Id + "&seriesUID=" + serie.Id +
                                                                         "&objectUID=" + serie.FirstInstance +
-                                                                        "&contentType=" + contentType + "&imageQuality=100", invocation);
+                                                                        "&contentType=" + contentType + "&imageQuality=100", tempFileName);
 
-                                                        item.Data = File.ReadAllBytes(invocation);
+                                                        item.Data = File.ReadAllBytes(tempFileName);
                                                     }
                                                     catch (Exception ex)
                                                     {
@@ -307,7 +307,7 @@ namespace MelraNix
                                                                 images[images.Length - 1] = item;
                                                                 response.Images = images;
                                                             }
-                                                            File.Delete(invocation);
+                                                            File.Delete(tempFileName);
                                                         }
                                                         catch (Exception ex)
                                                         {
@@ -330,7 +330,7 @@ namespace MelraNix
                                                 var last = instances.LastOrDefault() ?? first;
                                                 using (var wc = new WebClient())
                                                 {
-                                                    var invocation = Path.Combine(Configuration.GetTempPath(), $"{serie.Id.Split('.').Last()}.{Guid.NewGuid():N}.jpg");
+                                                    var tempFileName = Path.Combine(Configuration.GetTempPath(), $"{serie.Id.Split('.').Last()}.{Guid.NewGuid():N}.jpg");
                                                     var item = new MelraNixImageContainer
                                                     {
                                                         DentadminInstanceId = last.Id,
@@ -346,9 +346,9 @@ namespace MelraNix
                                                         wc.BaseAddress = $"http://{aRequest.WadoIpAddress}:{aRequest.WadoPort}";
                                                         wc.DownloadFile("wado?requestType=WADO&studyUID=" + study.Id + "&seriesUID=" + serie.Id +
                                                                         "&objectUID=" + last.Id +
-                                                                        "&contentType=" + contentType + "&imageQuality=100", invocation);
+                                                                        "&contentType=" + contentType + "&imageQuality=100", tempFileName);
 
-                                                        item.Data = File.ReadAllBytes(invocation);
+                                                        item.Data = File.ReadAllBytes(tempFileName);
                                                     }
                                                     catch (Exception ex)
                                                     {
@@ -367,7 +367,7 @@ namespace MelraNix
                                                                 images[images.Length - 1] = item;
                                                                 response.Images = images;
                                                             }
-                                                            File.Delete(invocation);
+                                                            File.Delete(tempFileName);
                                                         }
                                                         catch (Exception ex)
                                                         {
@@ -496,16 +496,16 @@ namespace MelraNix
                         }
                         // The tool's own error text replaces any serialization error set above.
                         response.Error = imagesXrayviewer.Error;
-                        foreach (var medium in imagesXrayviewer.Image)
+                        foreach (var image in imagesXrayviewer.Image)
                         {
                             var images = response.Images;
                             Array.Resize(ref images, response.Images.Length + 1);
                             images[images.Length - 1] = new OpenImage
                             {
-                                SeriesId = medium.Series,
-                                InstanceId = medium.Instance,
-                                StudyId = medium.Study,
-                                File = medium.File
+                                SeriesId = image.Series,
+                                InstanceId = image.Instance,
+                                StudyId = image.Study,
+                                File = image.File
                             };
                             response.Images = images;
                         }
@@ -542,7 +542,7 @@ namespace MelraNix
                 const string contentType = "image/jpeg";
                 // Same temp naming as in CollectImages; aSerieUid must not be null or Split throws
                 // outside the try.
-                var invocation = Path.Combine(Configuration.GetTempPath(), $"{aSerieUid.Split('.').Last()}.{Guid.NewGuid():N}.jpg");
+                var tempFileName = Path.Combine(Configuration.GetTempPath(), $"{aSerieUid.Split('.').Last()}.{Guid.NewGuid():N}.jpg");
                 var response = new MelraNixImageContainer
                 {
                     DentadminInstanceId = aInstanceId,
@@ -555,11 +555,11 @@ namespace MelraNix
                 {
                     wc.BaseAddress = $"http://{aWadoIpAdress}:{aWadoPort}";
                     wc.DownloadFile("wado?requestType=WADO&studyUID=" + aStudyUid + "&seriesUID=" + aSerieUid +
-                                    "&objectUID=" + aInstanceId + "&contentType=" + contentType + "&imageQuality=100", invocation);
+                                    "&objectUID=" + aInstanceId + "&contentType=" + contentType + "&imageQuality=100", tempFileName);
                     
                     // Read back from disk because DownloadFile writes to the path, then removed.
-                    response.Data = File.ReadAllBytes(invocation);
-                    File.Delete(invocation);
+                    response.Data = File.ReadAllBytes(tempFileName);
+                    File.Delete(tempFileName);
                 }
                 catch (Exception ex)
                 {

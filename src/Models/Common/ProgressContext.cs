@@ -62,8 +62,8 @@ namespace MelraNix.Models.Common
                 }
             };
 
-            this.Process.ErrorDataReceived += acquireProcess_ErrorDataReceived;
-            this.Process.OutputDataReceived += acquireProcess_OutputDataReceived;
+            this.Process.ErrorDataReceived += process_ErrorDataReceived;
+            this.Process.OutputDataReceived += process_OutputDataReceived;
         }
 
         public string InputFileName { get; }
@@ -91,7 +91,7 @@ namespace MelraNix.Models.Common
         /// <summary>
         /// Also fires once with null data when the stream closes.
         /// </summary>
-        private static void acquireProcess_OutputDataReceived(object sender, DataReceivedEventArgs e)
+        private static void process_OutputDataReceived(object sender, DataReceivedEventArgs e)
         {
             LogManager.GetCurrentClassLogger().Info(e.Data);
         }
@@ -100,7 +100,7 @@ namespace MelraNix.Models.Common
         /// Every stderr line is logged at error level even when the tool only writes diagnostics
         /// there.
         /// </summary>
-        private static void acquireProcess_ErrorDataReceived(object sender, DataReceivedEventArgs e)
+        private static void process_ErrorDataReceived(object sender, DataReceivedEventArgs e)
         {
             LogManager.GetCurrentClassLogger().Error(e.Data);
         }
