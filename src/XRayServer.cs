@@ -79,11 +79,9 @@ namespace MelraNix
                     using (var file = new FileStream(ctx.OutputFileName, FileMode.Open, FileAccess.Read))
                     {
                         var serializer = new XmlSerializer(typeof(AcquireImagesXrayOutput));
-                        var acquireResponse = new AcquireImagesXrayOutput();
                         // The output XML is read only after the process has exited, so the file is
                         // complete.
-                        acquireResponse =
-                            (AcquireImagesXrayOutput)serializer.Deserialize(file);
+                        var acquireResponse = (AcquireImagesXrayOutput)serializer.Deserialize(file);
 
                         if (acquireResponse == null)
                         {
@@ -102,7 +100,7 @@ namespace MelraNix
                                         // instance; without a modality it falls to the
                                         // firstInstance branch and is marked 3D.
                                         if (serie?.Instance != null
-                                            && !string.IsNullOrWhiteSpace((serie.Modality)))
+                                            && !string.IsNullOrWhiteSpace(serie.Modality))
                                         {
                                             foreach (var instance in serie.Instance)
                                             {

@@ -42,7 +42,7 @@ namespace MelraNix.Models.Common
                     // relative to the folder of MelraNixFullName.
                     arguments = $" -jar \"{Path.GetDirectoryName(aRequest.MelraNixFullName)}" +
                                 "\\commons\\xrayutils\\xrayutils.jar\"" +
-                                $" --inputFile \"{this.InputFileName}\" --outputFile \"{this.OutputFileName}" + "\"";
+                                $" --inputFile \"{this.InputFileName}\" --outputFile \"{this.OutputFileName}\"";
                     path = Path.GetDirectoryName(aRequest.MelraNixFullName) +
                            "\\commons\\java-jre8\\bin\\java.exe";
                     break;
